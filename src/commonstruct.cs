@@ -171,3 +171,18 @@ internal struct ExtCmdStructHeader
         StructSize = aStructSize;
     }
 }
+
+internal struct TIME_SLOT
+{
+    public byte StartHour;          //開始時
+    public byte StartMinute;        //開始分
+    public byte EndHour;            //終了時
+    public byte EndMinute;          //終了分
+}
+
+internal struct SHIFT_TIME_SLOT
+{
+    public int ShiftId;             //シフト時間帯ID
+    public TIME_SLOT TimeSlot;      //時間帯
+    public int Reserved;            //予約
+}
