@@ -23,7 +23,6 @@ internal static class Program
 
         POST_SHIFT_INFO shift = new POST_SHIFT_INFO();
         shift.Init();
-        shift.PostInfo[0].Init();
         Encoding.UTF8.GetBytes("Reception").CopyTo(shift.PostInfo[0].PostName, 0);
         shift.ShiftTime[0] = new SHIFT_TIME_SLOT { ShiftId = 1, TimeSlot = new TIME_SLOT { StartHour = 9, EndHour = 18 } };
         Marshalled("POST_SHIFT_INFO", shift.Size, shift);

@@ -39,6 +39,10 @@ internal struct POST_SHIFT_INFO
         Ver = 2;
         ShiftTime = new SHIFT_TIME_SLOT[6 * 4];
         PostInfo = new POST_NAME[16];
+        for (int i = 0; i < PostInfo.Length; i++)
+        {
+            PostInfo[i].Init();
+        }
         CompanyName = new byte[128];
         Reserved = new byte[4];
     }

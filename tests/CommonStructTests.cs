@@ -32,7 +32,6 @@ public class CommonStructTests
     {
         POST_SHIFT_INFO info = new POST_SHIFT_INFO();
         info.Init();
-        info.PostInfo[0].Init();
         byte[] post = Encoding.UTF8.GetBytes("Sales");
         byte[] company = Encoding.UTF8.GetBytes("Acme");
         post.CopyTo(info.PostInfo[0].PostName, 0);
